@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Globalization;
 using System.Resources;
 
 namespace PelbeFen.Properties
@@ -24,11 +23,9 @@ namespace PelbeFen.Properties
             }
         }
 
-        internal static CultureInfo Culture { get; set; }
-
         internal static Bitmap Logo
         {
-            get { return (Bitmap)ResourceManager.GetObject("Logo", Culture); }
+            get { return (Bitmap)ResourceManager.GetObject("Logo"); }
         }
     }
 }
