@@ -53,14 +53,22 @@ namespace PelbeFen.Tests
         /// </summary>
         public static void SimularEquipoConforme(MainForm form)
         {
+            Activar(form, "EvaluarPoliticasSeguridad", "windowsActivado", "antivirusValido", "windowsActualizado", "firewallActivo");
+        }
+
+        /// <summary>
+        /// Sets MainForm's private flags to true, then calls the private method that reads them.
+        /// </summary>
+        public static void Activar(MainForm form, string metodo, params string[] campos)
+        {
             BindingFlags privado = BindingFlags.NonPublic | BindingFlags.Instance;
 
-            foreach (string campo in new[] { "windowsActivado", "antivirusValido", "windowsActualizado", "firewallActivo" })
+            foreach (string campo in campos)
             {
                 typeof(MainForm).GetField(campo, privado).SetValue(form, true);
             }
 
-            typeof(MainForm).GetMethod("EvaluarPoliticasSeguridad", privado).Invoke(form, null);
+            typeof(MainForm).GetMethod(metodo, privado).Invoke(form, null);
         }
     }
 }

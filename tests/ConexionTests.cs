@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -45,8 +44,7 @@ namespace PelbeFen.Tests
             string[] rdpAntes = Directory.GetFiles(Path.GetTempPath(), "AcuarioRdp_*.rdp");
             MainForm principal = Ayuda.MostrarMainForm();
             Ayuda.SimularEquipoConforme(principal);
-            typeof(MainForm).GetField("otpValido", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(principal, true);
-            typeof(MainForm).GetMethod("EvaluarEstadoConexion", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(principal, null);
+            Ayuda.Activar(principal, "EvaluarEstadoConexion", "otpValido");
 
             // The dialog is modal: it is filled in from its own message loop.
             LoginRdpForm dialogo = null;
