@@ -803,14 +803,14 @@ namespace PelbeFen
 
             string[] formatos = new string[]
             {
-                "dd/MM/yyyy",
-                "d/MM/yyyy",
-                "dd/M/yyyy",
-                "d/M/yyyy",
                 "MM/dd/yyyy",
                 "M/dd/yyyy",
                 "MM/d/yyyy",
                 "M/d/yyyy",
+                "dd/MM/yyyy",
+                "d/MM/yyyy",
+                "dd/M/yyyy",
+                "d/M/yyyy",
                 "yyyy-MM-dd",
                 "dd-MM-yyyy",
                 "MM-dd-yyyy"

@@ -18,7 +18,7 @@ namespace PelbeFen
         public string GenerarOtp()
         {
             byte[] buffer = new byte[4];
-            uint rango = 999999 - 100000;
+            uint rango = 999999 - 100000 + 1;
             // Draws at or above this multiple of rango are discarded, so the modulo below keeps
             // every result equally likely.
             uint limite = uint.MaxValue - (uint.MaxValue % rango);
@@ -31,7 +31,7 @@ namespace PelbeFen
             }
             while (valor >= limite);
 
-            // Results run from 100000 to 100000 + 899998, so always six digits.
+            // Results run from 100000 to 999999, so always six digits.
             return (100000 + valor % rango).ToString();
         }
     }

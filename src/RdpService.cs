@@ -110,8 +110,8 @@ namespace PelbeFen
             sb.AppendLine("alternate shell:s:");
             sb.AppendLine("shell working directory:s:");
 
-            // With ASCII encoding, any non-ASCII character in the user name is written as '?'.
-            File.WriteAllText(rutaArchivo, sb.ToString(), Encoding.ASCII);
+            // UTF-16, as Remote Desktop saves its own files, keeps accented user names intact.
+            File.WriteAllText(rutaArchivo, sb.ToString(), Encoding.Unicode);
 
             return rutaArchivo;
         }

@@ -54,7 +54,7 @@ namespace PelbeFen.Tests
                 if (dialogo == null && abierto != null && abierto.Visible)
                 {
                     dialogo = abierto;
-                    Conectar(dialogo, "user", "clave secreta");
+                    Conectar(dialogo, "peña", "clave secreta");
                 }
             };
             Application.Idle += alAbrirse;
@@ -65,13 +65,13 @@ namespace PelbeFen.Tests
             Assert.False(principal.Visible);
             Assert.Equal(new[]
             {
-                @"TERMSRV/rdp-server.example:65233 GAL\user clave secreta",
-                @"TERMSRV/rdp-server.example GAL\user clave secreta"
+                @"TERMSRV/rdp-server.example:65233 GAL\peña clave secreta",
+                @"TERMSRV/rdp-server.example GAL\peña clave secreta"
             }, Credenciales());
 
             string log = Path.Combine(carpeta, "mstsc.log");
             Assert.True(Ayuda.Esperar(() => File.Exists(log), 10));
-            Assert.Equal(@"direccion=rdp-server.example:65233 usuario=GAL\user credenciales=si", File.ReadAllText(log).Trim());
+            Assert.Equal(@"direccion=rdp-server.example:65233 usuario=GAL\peña credenciales=si", File.ReadAllText(log).Trim());
 
             string rdp = Directory.GetFiles(Path.GetTempPath(), "AcuarioRdp_*.rdp").Except(rdpAntes).Single();
             string[] lineas = File.ReadAllLines(rdp);
