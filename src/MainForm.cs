@@ -756,8 +756,7 @@ namespace PelbeFen
             try
             {
                 DateTime ultimaFecha = DateTime.MinValue;
-                DateTime fechaValida = DateTime.Now;
-                DateTime hoy = fechaValida.Date;
+                DateTime hoy = DateTime.Now.Date;
 
                 using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(
                     "SELECT * FROM Win32_QuickFixEngineering"))
@@ -771,8 +770,7 @@ namespace PelbeFen
 
                             if (fecha.HasValue)
                             {
-                                fechaValida = fecha.Value;
-                                DateTime soloFecha = fechaValida.Date;
+                                DateTime soloFecha = fecha.Value.Date;
 
                                 if (soloFecha <= hoy && soloFecha > ultimaFecha)
                                 {
